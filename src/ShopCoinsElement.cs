@@ -23,7 +23,7 @@ public class ShopCoinsElement : MonoBehaviour
 	{
 		// Runs in Awake, so theElementId must already be set in the Inspector; changing it at
 		// runtime does not refresh the price data.
-		ProductDefinition prod = InAppPurchaseManager.instance.GetProductById(theElementId);
+		IAPProduct prod = InAppPurchaseManager.instance.GetProductById(theElementId);
 		p = EasyMobile.InAppPurchasing.GetProductLocalizedData(prod.Name);
 	}
 
