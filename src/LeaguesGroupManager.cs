@@ -61,6 +61,9 @@ public class LeaguesGroupManager : MonoBehaviour
 	void TeamsGroupSelected(int leIdx)
 	{
 		Debug.Log("Click on " + leIdx);
+		// The team cards read the pick from PlayerPrefs when they are enabled, so it is stored
+		// before the teams are shown.
+		PlayerPrefs.SetInt("ShopTeamsGroupSelected", leIdx);
 		teamsGroups.SetActive(true);
 		// Stored statically so the teams screen opened next can read which league was picked.
 		teamGroupSelectedShop = leIdx;

@@ -148,6 +148,10 @@ public class ShopMessages : MonoBehaviour
         tgIndex = _tgIndex;
         tIndex = _tIndex;
 
+        // Recorded for a max upgrade bought from this dialog.
+        GlobalConfiguration.teamGroupIndex = tgIndex;
+        GlobalConfiguration.teamIndex = tIndex;
+
         // The current bar arrays are fetched again because InitPurchaseElements may have pointed
         // them at the buy bars.
         strengthBar = strMainBar.GetComponentsInChildren<Toggle>();
