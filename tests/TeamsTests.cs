@@ -119,6 +119,7 @@ public class TeamsTests : ShopTest
 		Assert.True(FilesOperations.ReadTeamData(0, 0).isPurchased);
 		Assert.Equal(1000, FilesOperations.ReadSavedPlayerData().playerSoftCoins);
 		Assert.Equal("Teams", ActivePanels());
+		Assert.False(FilesOperations.ReadSavedCoachData().firstTimeShopTeams);
 		Assert.True(Shows("Teams/0/Upgrade/Text"));
 
 		Click("Teams/1/Sell", "Messages/Buy/Buy", "Teams/2/Sell", "Messages/Buy/Buy");
