@@ -11,17 +11,22 @@ public static class FilesOperations
 		return json == null ? default(T) : JsonUtility.FromJson<T>(json);
 	}
 
+	static string TeamKey(int tgIndex, int tIndex)
+	{
+		return "Team_" + tgIndex + "_" + tIndex;
+	}
+
 	/// <summary>
 	/// Null when the team was never saved.
 	/// </summary>
 	public static TeamData ReadTeamData(int tgIndex, int tIndex)
 	{
-		return Read<TeamData>("Team_" + tgIndex + "_" + tIndex);
+		return Read<TeamData>(TeamKey(tgIndex, tIndex));
 	}
 
 	public static void SaveTeamData(TeamData td, int tgIndex, int tIndex)
 	{
-		SerializationManager.SaveFile("Team_" + tgIndex + "_" + tIndex, td);
+		SerializationManager.SaveFile(TeamKey(tgIndex, tIndex), td);
 	}
 
 	public static void SetTeamPurchased(int tgIndex, int tIndex)
