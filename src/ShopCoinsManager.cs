@@ -67,7 +67,7 @@ public class ShopCoinsManager : MonoBehaviour
 				case "formation_13": formIndex = 13; break;
 				case "formation_14": formIndex = 14; break;
 				case "maxupgrade_0":
-					TeamData tdev = FilesOperations.ReadTeamData(GlobalConfiguration.teamGroupIndex, GlobalConfiguration.teamIndex);
+					TeamData tdev = FilesOperations.ReadTeamData(GlobalConfiguration.teamGroupIndex, GlobalConfiguration.teamIndex) ?? new TeamData();
 					// Sets the team straight to evolution index 4 rather than adding one step.
 					tdev.currentStatsEvoIndex = 4;
 					FilesOperations.SaveTeamData(tdev, GlobalConfiguration.teamGroupIndex, GlobalConfiguration.teamIndex);

@@ -100,6 +100,11 @@ public class TeamsTests : ShopTest
 
 		Assert.Equal(4, FilesOperations.ReadTeamData(0, 0).currentStatsEvoIndex);
 		Assert.Null(FilesOperations.ReadTeamData(0, 1));
+
+		GlobalConfiguration.teamIndex = 2;
+		InAppPurchaseManager.instance.Purchase("maxupgrade_0");
+
+		Assert.Equal(4, FilesOperations.ReadTeamData(0, 2).currentStatsEvoIndex);
 	}
 
 	[Fact]
