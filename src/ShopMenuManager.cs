@@ -45,8 +45,8 @@ public class ShopMenuManager : MonoBehaviour
 		EventManager.CallShowLoading();
 
 		btnMenu.onClick.AddListener(BackToMenu);
-		// These lambdas are new delegates, so the RemoveListener calls in OnDisable do not match
-		// them.
+		// These lambdas are new delegates, which RemoveListener would not match, so OnDisable
+		// removes all of these buttons' listeners.
 		btnHome.onClick.AddListener(() => { ShowGroup(ShopMenuPanels.MainGroup); });
 		btnGoTeams.onClick.AddListener(() => { ShowGroup(ShopMenuPanels.LeaguesGroup); });
 		btnGoStrategy.onClick.AddListener(() => { ShowGroup(ShopMenuPanels.Strategy); });
@@ -63,6 +63,12 @@ public class ShopMenuManager : MonoBehaviour
 	
 	void Start()
 	{
+		// Awake left the coach data unread when it sent the player to the logo scene.
+		if (cd == null)
+		{
+			return;
+		}
+
 		if (cd.firstTimeShop)
 		{
 			cd.firstTimeShop = false;
@@ -86,11 +92,11 @@ public class ShopMenuManager : MonoBehaviour
 	private void OnDisable()
 	{
 		btnMenu.onClick.RemoveListener(BackToMenu);
-		btnHome.onClick.RemoveListener(() => { ShowGroup(ShopMenuPanels.MainGroup); });
-		btnGoTeams.onClick.RemoveListener(() => { ShowGroup(ShopMenuPanels.LeaguesGroup); });
-		btnGoStrategy.onClick.RemoveListener(() => { ShowGroup(ShopMenuPanels.Strategy); });
-		btnGoGold.onClick.RemoveListener(() => { ShowGroup(ShopMenuPanels.Gold); });
-		btnGoMoney.onClick.RemoveListener(() => { ShowGroup(ShopMenuPanels.Money); });
+		btnHome.onClick.RemoveAllListeners();
+		btnGoTeams.onClick.RemoveAllListeners();
+		btnGoStrategy.onClick.RemoveAllListeners();
+		btnGoGold.onClick.RemoveAllListeners();
+		btnGoMoney.onClick.RemoveAllListeners();
 
 		EventManager.OnLoadPanel -= ShowGroup;
 		EventManager.OnTeamUpgradeSelected -= ShowTeamUpgradePanel;
