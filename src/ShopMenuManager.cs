@@ -127,7 +127,7 @@ public class ShopMenuManager : MonoBehaviour
 					StartCoroutine(FadeOut(i));
 				}
 			}
-			else if (i == 0)
+			else if (i == (int)ShopMenuPanels.MainGroup)
 			{
 				SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 			}
@@ -135,8 +135,8 @@ public class ShopMenuManager : MonoBehaviour
 
 		StartCoroutine(FadeIn((int)idx));
 
-		// Home button hidden only on the main group (index 0).
-		btnHome.gameObject.SetActive((int)idx > 0);
+		// Home button hidden only on the main group.
+		btnHome.gameObject.SetActive(idx != ShopMenuPanels.MainGroup);
 
 	}
 
@@ -201,17 +201,17 @@ public class ShopMenuManager : MonoBehaviour
 		switch (idx)
 		{
 			// Leagues first visit is cleared without a help hint.
-			case 1:
+			case (int)ShopMenuPanels.LeaguesGroup:
 				cd.firstTimeShopLeagues = false;
 				break;
-			case 5:
+			case (int)ShopMenuPanels.Teams:
 				if (cd.firstTimeShopTeams)
 				{
 					EventManager.CallShowHelp("Teams_0");
 					cd.firstTimeShopTeams = false;
 				}
 				break;
-			case 2:
+			case (int)ShopMenuPanels.Strategy:
 				if (cd.firstTimeShopStrategies)
 				{
 					EventManager.CallShowHelp("Strategies");
