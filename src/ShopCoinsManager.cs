@@ -25,7 +25,7 @@ public class ShopCoinsManager : MonoBehaviour
 		InAppPurchaseManager.OnFinishedPurchase -= PurchasedFinished;
 	}
 
-	void PurchasedFinished(bool success, string idx)
+	void PurchasedFinished(bool success, string productId)
 	{
 		if (success)
 		{
@@ -37,7 +37,7 @@ public class ShopCoinsManager : MonoBehaviour
 
 			// Ids not listed here leave every amount at zero and index at -1, so nothing is
 			// credited.
-			switch (idx)
+			switch (productId)
 			{
 				case "softcoins_0": softCoinsAmount = 5000; break;
 				case "softcoins_1": softCoinsAmount = 10000; break;
@@ -120,7 +120,7 @@ public class ShopCoinsManager : MonoBehaviour
 		else
 		{
 			// Failure only shows the product id and result flag; nothing is credited.
-			EventManager.CallShowMessage("Product: " + idx, "Purchase succedded: " + success);
+			EventManager.CallShowMessage("Product: " + productId, "Purchase succedded: " + success);
 		}
 	}
 }

@@ -275,7 +275,7 @@ public class ShopMessages : MonoBehaviour
         EventManager.CallLoadPanel(ShopMenuPanels.Teams);
     }
 
-    private void InAppPurchaseFinished(bool isSuccess, string productIdx)
+    private void InAppPurchaseFinished(bool isSuccess, string productId)
     {
         if (isSuccess)
         {

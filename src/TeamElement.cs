@@ -84,7 +84,7 @@ public class TeamElement : MonoBehaviour
         TeamElementInit();
     }
 
-    private void PurchaseEnded(bool isSuccess, string idx)
+    private void PurchaseEnded(bool isSuccess, string productId)
     {
         if (isSuccess)
         {
