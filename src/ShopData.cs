@@ -29,7 +29,7 @@ public class ShopData : MonoBehaviour
 		baseStats = TeamsGroupsManager.GetTeamsGroupByIndex(tgIndex).teamBasicStats[tIndex];
 		elementStats = baseStats + TeamsManager.GetAddedStats(td.currentStatsEvoIndex);
 		// Adding via Vector4 then dropping w keeps only the x, y, z stat gains.
-		nextStepStats = (Vector3)((Vector4)elementStats + TeamsManager.GetNextStat(td.currentStatsEvoIndex));
+		nextStepStats = (Vector4)elementStats + TeamsManager.GetNextStat(td.currentStatsEvoIndex);
 		maxStats = baseStats + maxStatsDelta;
 	}
 	/// <summary>
@@ -42,7 +42,7 @@ public class ShopData : MonoBehaviour
 		upgradeHcPrice = Mathf.FloorToInt(TeamsManager.GetNextStat(td.currentStatsEvoIndex).w);
 		baseStats = TeamsGroupsManager.GetTeamsGroupByIndex(tgIndex).teamBasicStats[tIndex];
 		elementStats = baseStats + TeamsManager.GetAddedStats(td.currentStatsEvoIndex);
-		nextStepStats = (Vector3)((Vector4)elementStats + TeamsManager.GetNextStat(td.currentStatsEvoIndex));
+		nextStepStats = (Vector4)elementStats + TeamsManager.GetNextStat(td.currentStatsEvoIndex);
 		maxStats = baseStats + maxStatsDelta;
 		FilesOperations.SaveTeamData(td, tgIndex, tIndex);
 	}

@@ -198,8 +198,7 @@ public class ShopMessages : MonoBehaviour
         {
             // The count is capped at five and only logged; a single click still applies one
             // upgrade.
-            int upgradesAvailable = 0;
-            upgradesAvailable = (td.matchsPlayed / 5) - td.lastUpgrade > 5 ? 5 : (td.matchsPlayed / 5) - td.lastUpgrade;
+            int upgradesAvailable = (td.matchsPlayed / 5) - td.lastUpgrade > 5 ? 5 : (td.matchsPlayed / 5) - td.lastUpgrade;
 
             Debug.Log("Tiene " + upgradesAvailable + " mejora(s) disponible(s).");
 
