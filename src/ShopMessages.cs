@@ -362,7 +362,6 @@ public class ShopMessages : MonoBehaviour
     /// </summary>
     private void PurchaseAction()
     {
-        bool canBuy = false;
         SavedPlayerData spd = FilesOperations.ReadSavedPlayerData();
 
         td = FilesOperations.ReadTeamData(tgIndex, tIndex);
